@@ -156,6 +156,24 @@ public static class Host
         return go.name.Replace("(Clone)", string.Empty);
     }
 
+    /// <summary>The level generator and groups such as an enemy pack only hold what stands in the world.</summary>
+    static void addToWorld(GameObject go, List<GameObject> world)
+    {
+        if (!go.activeSelf)
+        {
+            return;
+        }
+        if (go.GetComponent<FondGenScript>() == null && go.GetComponents<Component>().Length > 1)
+        {
+            world.Add(go);
+            return;
+        }
+        foreach (Transform child in go.transform)
+        {
+            addToWorld(child.gameObject, world);
+        }
+    }
+
     /// <summary>The scene and time, the texts on screen, open panels, sounds playing and the world from left to right.</summary>
     public static string show()
     {
@@ -188,17 +206,9 @@ public static class Host
         List<GameObject> world = new List<GameObject>();
         foreach (GameObject root in Engine.Roots)
         {
-            if (!root.activeSelf || Scenes.screens.Contains(root.name))
+            if (!Scenes.screens.Contains(root.name))
             {
-                continue;
-            }
-            if (root.GetComponent<FondGenScript>() != null)
-            {
-                world.AddRange(root.transform.Cast<Transform>().Select(t => t.gameObject).Where(go => go.activeSelf));
-            }
-            else
-            {
-                world.Add(root);
+                addToWorld(root, world);
             }
         }
         screen.Append("world: " + string.Join(", ", world.OrderBy(go => go.transform.position.x)
