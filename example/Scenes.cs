@@ -75,7 +75,7 @@ public static class Scenes
         music.delay = 2;
         camera.AddComponent<Swipe>().speed = 0.02f;
         child(camera, "Win", 0, 0).AddComponent<AudioSource>().clip = new AudioClip("win", 5);
-        child(camera, "Drums", 0, 0).AddComponent<AudioSource>().clip = new AudioClip("drums", 4);
+        child(camera, "Drums", 0, 0).AddComponent<AudioSource>().clip = new AudioClip("drums", 30);
 
         GameObject colors = obj("colors", 0, 0);
         GameObject pink = child(colors, "pink", 0, 0);

@@ -23,7 +23,11 @@ public class Eyes : MonoBehaviour
     foreach (var i in enemysCopy)
     {
       if (i == null || !i.GetComponent<EnemyPerson>().isAlive)
+      {
         enemys.Remove(i);
+        if (nearestEnemy == i)
+          nearestEnemy = null;
+      }
 
       else
       {
