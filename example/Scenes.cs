@@ -14,7 +14,7 @@ public static class Scenes
     /// <summary>Roots that are screen panels or scenery, left out of the world that show prints.</summary>
     public static readonly HashSet<string> screens = new HashSet<string>
     {
-        "UI", "UIInfo", "UIBuilding", "UIArchery", "UIWarriory", "UIMageHouse", "UIFarm", "UICastle", "UIMenu", "About",
+        "UI", "UIInfo", "UIBuilding", "UIArchery", "UIWarriory", "UIMageHouse", "UIFarm", "UICastle", "UIMenu", "AboutPanel",
         "PurchaseInfo", "colors", "background", "backHouses", "Speach", "Logo"
     };
 
@@ -166,7 +166,7 @@ public static class Scenes
         text(uiInfo, "TextInfo");
 
         GameObject menu = panel(obj("UIMenu", 0, 0));
-        GameObject about = panel(obj("About", 0, 0));
+        GameObject about = panel(obj("AboutPanel", 0, 0));
         about.AddComponent<Button>().onClick.AddListener(() => about.SetActive(false));
         button(ui, "Pause", game.changePause).GetComponent<Button>().onClick.AddListener(() =>
         {

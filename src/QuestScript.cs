@@ -118,9 +118,8 @@ public class QuestScript : MonoBehaviour
         int c = mainQuest.count;
         mainQuest = questList[0];
         mainQuest.count = c;
-        // The label is always drawn as finished here (for example "(5/5)"), even when count is
-        // below countNeed.
-        quest.GetComponent<Text>().text = mainQuest.shortInfo + " (" + mainQuest.countNeed + "/" + mainQuest.countNeed + ")";
+        // The label keeps the progress, clamped to "need/need" as changeInfoQuest draws it.
+        quest.GetComponent<Text>().text = mainQuest.shortInfo + " (" + (c < mainQuest.countNeed ? c : mainQuest.countNeed) + "/" + mainQuest.countNeed + ")";
         // The current quest is taken off the head, so the list again holds only the quests still
         // to come, which is the same shape newQuest leaves.
         questList.RemoveAt(0);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -22,23 +21,6 @@ public class BattleTests
             Play.run("wait 0.1");
         }
         return condition();
-    }
-
-    /// <summary>What the game prints to standard output while it plays.</summary>
-    static string printed(Action play)
-    {
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            play();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
     }
 
     [Fact]
@@ -220,7 +202,7 @@ public class BattleTests
         Play.run("wait 11.2");
         Assert.Equal("Hero dead", Play.text("PurchaseInfo/HeroDead/Text"));
         Assert.Equal(0, Time.timeScale);
-        Assert.Contains("Interstitial ad shown: ", printed(() => Play.run("click PurchaseInfo/HeroDead/Ressurect", "wait 1")));
+        Assert.Contains("Interstitial ad shown: ", Play.printed(() => Play.run("click PurchaseInfo/HeroDead/Ressurect", "wait 1")));
         Assert.True(hero.isAlive);
         Assert.Equal(5, main.transform.position.x, 1);
         hero.damage();
@@ -238,7 +220,7 @@ public class BattleTests
         Play.main();
         EnemyPerson castle = Object.FindObjectsOfType<EnemyPerson>().Single(e => e.castle);
         Play.heroAt(castle.transform.position.x + 2);
-        string output = printed(() =>
+        string output = Play.printed(() =>
         {
             for (int hits = castle.hp + 1; hits > 0; hits--)
             {

@@ -58,6 +58,23 @@ public static class Play
         return UnityEngine.Object.FindObjectsOfType<T>().OrderBy(c => Math.Abs(c.transform.position.x - x)).First();
     }
 
+    /// <summary>What the game prints to standard output while it plays.</summary>
+    public static string printed(Action play)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            play();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     public static void noErrors()
     {
         Assert.Empty(Engine.errors);
