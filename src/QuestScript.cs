@@ -11,6 +11,7 @@ public class QuestScript : MonoBehaviour
     private Animator questionAnim;
     public Quest mainQuest;
     private List<Quest> questList = new List<Quest>();
+    private Coroutine typing;
 
     /// <summary>
     /// One quest in the chain. count starts at zero and is only ever raised by changeInfoQuest; the
@@ -220,10 +221,12 @@ public class QuestScript : MonoBehaviour
     public void openDialog()
     {
         dialog.SetActive(true);
-        // StopCoroutine is passed a fresh enumerator here, so any typing run that is already going
-        // may keep going.
-        StopCoroutine(lineText());
-        StartCoroutine(lineText());
+        // A typing run that is already going is stopped, so two runs never type into one text.
+        if (typing != null)
+        {
+            StopCoroutine(typing);
+        }
+        typing = StartCoroutine(lineText());
     }
 
     /// <summary>

@@ -30,6 +30,16 @@ public class StoryTests
     }
 
     [Fact]
+    public void aNewQuestTypedWhileTheLastIsStillTypingShowsOnlyItsOwnText()
+    {
+        Play.main();
+        talkToGotlaf();
+        Play.run("wait 12");
+        Assert.Equal(Play.find<QuestScript>("UIInfo").mainQuest.textQuest, Play.text("UIInfo/Dialog/Text"));
+        Play.noErrors();
+    }
+
+    [Fact]
     public void sentToTheBackgroundTheGameSavesAndTheNextStartResumesIt()
     {
         Play.main();
