@@ -25,8 +25,6 @@ namespace UnityEngine
         public Collider2D collider { get; }
 
         public GameObject gameObject => collider.gameObject;
-
-        public Transform transform => collider.transform;
     }
 
     public static class Physics2D

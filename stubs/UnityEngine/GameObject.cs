@@ -139,7 +139,7 @@ namespace UnityEngine
             string[] path = name.Split('/');
             if (path.Length == 1)
             {
-                foreach (GameObject go in Engine.sceneObjects(true))
+                foreach (GameObject go in Engine.SceneObjects(true))
                 {
                     if (go.name == name)
                     {

@@ -135,7 +135,6 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId;
-        public Vector2 position;
     }
 
     /// <summary>The host's loop sets what the scripts read.</summary>
@@ -145,11 +144,11 @@ namespace UnityEngine
         public static bool anyKey { get; set; }
         public static bool anyKeyDown { get; set; }
         public static Vector3 mousePosition { get; set; }
-        public static readonly HashSet<string> buttonsUp = new HashSet<string>();
 
-        public static Touch GetTouch(int index) => new Touch { fingerId = index, position = mousePosition };
+        public static Touch GetTouch(int index) => new Touch { fingerId = index };
 
-        public static bool GetButtonUp(string buttonName) => buttonsUp.Contains(buttonName);
+        /// <summary>No named buttons here: a touch is what the scripts read.</summary>
+        public static bool GetButtonUp(string buttonName) => false;
 
         internal static void reset()
         {
@@ -157,7 +156,6 @@ namespace UnityEngine
             anyKey = false;
             anyKeyDown = false;
             mousePosition = Vector3.zero;
-            buttonsUp.Clear();
         }
     }
 }

@@ -62,8 +62,6 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem)
         {
         }
-
-        public Vector2 position;
     }
 
     public interface IPointerClickHandler
