@@ -9,7 +9,7 @@ public class Money : MonoBehaviour
 
     void Update()
     {
-        // The save loader sets count directly, so the label is refreshed here as well.
+        // The label follows count, which the save loader also sets directly.
         GetComponent<Text>().text = count + "";
     }
 
@@ -24,7 +24,6 @@ public class Money : MonoBehaviour
     public void changeMoney(int amount, float x)
     {
         count += amount;
-        GetComponent<Text>().text = count + "";
         FindObjectOfType<AudioCamera>().coinsSound();
 
         GameObject change = Instantiate(changePrefab, new Vector2(x, 2f), Quaternion.identity);
