@@ -75,7 +75,9 @@ public static class Scenes
         music.delay = 2;
         camera.AddComponent<Swipe>().speed = 0.02f;
         child(camera, "Win", 0, 0).AddComponent<AudioSource>().clip = new AudioClip("win", 5);
-        child(camera, "Drums", 0, 0).AddComponent<AudioSource>().clip = new AudioClip("drums", 30);
+        AudioSource drums = child(camera, "Drums", 0, 0).AddComponent<AudioSource>();
+        drums.clip = new AudioClip("drums", 4);
+        drums.loop = true;
 
         GameObject colors = obj("colors", 0, 0);
         GameObject pink = child(colors, "pink", 0, 0);
@@ -291,6 +293,15 @@ public static class Scenes
         Engine.RegisterResource("mageAttack", mageAttack);
         Engine.RegisterResource("BuildPlace", buildPlace);
         Engine.RegisterResource("fire", sprite(prefab("Fire")));
+
+        // As the inspector would set it, every button of the scene also plays the click sound.
+        foreach (GameObject go in Engine.SceneObjects(false))
+        {
+            if (go.GetComponent<Button>() != null)
+            {
+                go.GetComponent<Button>().onClick.AddListener(audio.buttonClickSound);
+            }
+        }
     }
 
     /// <summary>The language buttons of the menu: the stored choice, then the quest chain in it.</summary>
@@ -523,7 +534,9 @@ public static class Scenes
 
     static GameObject mobWarrior(string name, string ru, string en, float attackSpeed, float timeInShield, float shieldReload)
     {
-        GameObject go = mob(name, ru, en, 1.5f);
+        // PersonMobScript adds up to 1 to the reach and stops within 0.5 of its point, so a warrior
+        // stops at most 2.4 from what it fights, inside the 2.5 that MobWarriorScript strikes from.
+        GameObject go = mob(name, ru, en, 0.9f);
         MobWarriorScript warrior = go.AddComponent<MobWarriorScript>();
         warrior.attackSpeed = attackSpeed;
         warrior.timeInShield = timeInShield;

@@ -222,9 +222,10 @@ public class EnemyPerson : MonoBehaviour {
     
     private void destroyBuilding() {
         if (castle) StartCoroutine(castleDestroy());
+        isAlive = false;
         if (!isDragon) FindObjectOfType<QuestScript>().updateQuest("enemyBuilding");
-        // A dynamic body lets the building fall under gravity during the 10 seconds before it is
-        // destroyed.
+        // The fallen building is no longer alive, so further hits neither pay nor count, and a
+        // dynamic body lets it fall under gravity during the 10 seconds before it is destroyed.
         GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
         
         Destroy(gameObject, 10);

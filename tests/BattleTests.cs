@@ -111,8 +111,10 @@ public class BattleTests
         Assert.True(Play.find<AudioSource>("Main Camera/Drums").isPlaying);
         Play.run("wait 10");
         Assert.InRange(unit.transform.position.x, 11, 19);
+        Assert.True(Play.find<AudioSource>("Main Camera/Drums").isPlaying);
         Play.run("click UI/ToArms", "wait 12");
         Assert.False(unit.toArms);
+        Assert.False(Play.find<AudioSource>("Main Camera/Drums").isPlaying);
         Assert.InRange(unit.transform.position.x, -6, 2);
         Play.noErrors();
     }
@@ -126,8 +128,8 @@ public class BattleTests
         GameObject archer = spawn(gen.archer[0], 20);
         archer.GetComponent<MobArcherScript>().accuracy = 100;
         EnemyPerson shot = spawn(gen.moosePrefab, 14).GetComponent<EnemyPerson>();
-        spawn(gen.warrior[0], 61);
-        EnemyPerson struck = spawn(gen.moosePrefab, 64).GetComponent<EnemyPerson>();
+        EnemyPerson[] struck = Enumerable.Range(0, 4).Select(i => spawn(gen.enemyWall, -40 - 40 * i).GetComponent<EnemyPerson>()).ToArray();
+        Array.ForEach(struck, b => spawn(gen.warrior[0], b.transform.position.x - 7));
         spawn(gen.mage[1], 90);
         spawn(gen.moosePrefab, 85);
         spawn(gen.mage[0], -2);
@@ -139,7 +141,7 @@ public class BattleTests
         Assert.Contains(Object.FindObjectsOfType<MageAttack>(), m => m.friendly && Math.Abs(m.transform.position.x - 80) < 3);
         Play.run("wait 4");
         Assert.False(shot.isAlive);
-        Assert.False(struck.isAlive);
+        Assert.All(struck, b => Assert.True(b.hp < 3));
         Assert.True(fallen.isAlive);
         Play.noErrors();
     }

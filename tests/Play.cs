@@ -34,6 +34,14 @@ public static class Play
         run("click UIInfo/Button", "wait 0.1");
     }
 
+    /// <summary>A first start with this save already loaded, the talk skipped.</summary>
+    public static void startFrom(string quest)
+    {
+        fresh();
+        Game.saveData = new SavingData(100, new float[] { 2, 0, 0 }, new float[] { 11 }, new float[0], new House[0], new EnemyInfo[0], new MobsInfo[0], quest);
+        run("click UIInfo/Button", "wait 0.1");
+    }
+
     public static string run(params string[] commands)
     {
         return string.Join("\n", commands.Select(Host.command));

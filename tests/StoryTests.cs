@@ -131,6 +131,8 @@ public class StoryTests
         Play.run("wait 0.1", "click UI/Attack", "wait 0.4");
         Assert.False(moose.GetComponent<EnemyPerson>().isAlive);
         Assert.Contains(moose.GetComponent<AudioSource>().Playing, clip => clip.name == "hit1" || clip.name == "hit2");
+        Play.run("click UI/Pause");
+        Assert.Contains(camera.Playing, clip => clip.name == "buttonClick");
         Play.noErrors();
     }
 
@@ -178,11 +180,11 @@ public class StoryTests
     [Fact]
     public void theQuestChainResumesAtTheSavedQuestOrStartsOverForAnUnknownOne()
     {
-        startFrom("farm");
+        Play.startFrom("farm");
         QuestScript quest = Play.find<QuestScript>("UIInfo");
         Assert.Equal("farm", quest.mainQuest.nameQuest);
         Assert.Equal("Build the farm (0/1)", Play.text("UIInfo/Quest"));
-        startFrom("slay the dragon");
+        Play.startFrom("slay the dragon");
         quest = Play.find<QuestScript>("UIInfo");
         Assert.Equal("gotlaf", quest.mainQuest.nameQuest);
         Play.noErrors();
@@ -191,7 +193,7 @@ public class StoryTests
     [Fact]
     public void switchingLanguageKeepsTheQuestItsProgressAndWhatComesNext()
     {
-        startFrom("moose");
+        Play.startFrom("moose");
         QuestScript quest = Play.find<QuestScript>("UIInfo");
         quest.updateQuest("moose");
         quest.updateQuest("moose");
@@ -253,14 +255,6 @@ public class StoryTests
         Assert.Equal(100, Play.find<Money>("UI/Money").count);
         Assert.NotEmpty(xs("Foundation"));
         Play.noErrors();
-    }
-
-    /// <summary>A first start with this save already loaded, the talk skipped.</summary>
-    static void startFrom(string quest)
-    {
-        Play.fresh();
-        Game.saveData = new SavingData(100, new float[] { 2, 0, 0 }, new float[] { 11 }, new float[0], new House[0], new EnemyInfo[0], new MobsInfo[0], quest);
-        Play.run("click UIInfo/Button", "wait 0.1");
     }
 
     /// <summary>The leftmost foundation that the wandering NPCs are well clear of.</summary>

@@ -284,7 +284,7 @@ public class WorldTests
     [Fact]
     public void enemyBuildingSurvivesItsHpHitsAndFallsOnTheNext()
     {
-        Play.main();
+        Play.startFrom("enemyBuilding");
         GameObject wall = Play.find<FondGenScript>("FondGen").enemyWall;
         EnemyPerson barricade = Object.Instantiate(wall, new Vector3(-40, -1.5f), Quaternion.identity).GetComponent<EnemyPerson>();
         Play.run("wait 0.1");
@@ -296,6 +296,12 @@ public class WorldTests
         Assert.Equal(RigidbodyType2D.Static, barricade.GetComponent<Rigidbody2D>().bodyType);
         barricade.kill();
         Assert.Equal(RigidbodyType2D.Dynamic, barricade.GetComponent<Rigidbody2D>().bodyType);
+        QuestScript.Quest quest = Play.find<QuestScript>("UIInfo").mainQuest;
+        Assert.Equal(1, quest.count);
+        int money = Play.find<Money>("UI/Money").count;
+        barricade.kill();
+        Assert.Equal(money, Play.find<Money>("UI/Money").count);
+        Assert.Equal(1, quest.count);
         Play.run("wait 10.1");
         Assert.True(barricade == null);
         Play.noErrors();

@@ -78,10 +78,11 @@ namespace UnityEngine
         public float length { get; }
     }
 
-    /// <summary>A clip counts as playing for its length, in real time.</summary>
+    /// <summary>A clip counts as playing for its length, in real time; the source's looping clip until Stop.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        public bool loop;
         readonly List<KeyValuePair<AudioClip, float>> sounds = new List<KeyValuePair<AudioClip, float>>();
 
         public bool isPlaying => Playing.Count > 0;
@@ -98,7 +99,10 @@ namespace UnityEngine
         public void Play()
         {
             Stop();
-            PlayOneShot(clip);
+            if (clip != null)
+            {
+                sounds.Add(new KeyValuePair<AudioClip, float>(clip, loop ? float.PositiveInfinity : Time.unscaledTime + clip.length));
+            }
         }
 
         public void Stop()
