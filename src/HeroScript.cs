@@ -137,10 +137,10 @@ public class HeroScript : MonoBehaviour
 
   IEnumerator kill()
   {
-    // Removal happens 10 s + 1 s after death. Stopping killRoutine does not stop a kill2 that has
-    // already started, so kill2 re-checks isAlive.
+    // Removal happens 10 s + 1 s after death. kill2 becomes killRoutine, so a revival during its
+    // last second stops it too.
     yield return new WaitForSeconds(10f);
-    StartCoroutine(kill2());
+    killRoutine = StartCoroutine(kill2());
   }
 
   IEnumerator kill2()

@@ -63,7 +63,7 @@ public class InteractButton : MonoBehaviour, IPointerClickHandler{
 		intArrayList.Remove (interObject);
 		if (intArrayList.Count > 0) {
 			// When the current object leaves, focus falls back to the earliest remaining entry.
-			interactObject = intArrayList [0];
+			if (interactObject == interObject) interactObject = intArrayList [0];
 			if (interactObject.GetComponent<Interactable> ().type.Equals ("Foundation")) {
 				anim ("Build");
 			} else if (interactObject.GetComponent<Interactable> ().type.Equals ("Gotlaf")) {

@@ -103,10 +103,10 @@ public class MobWarriorScript : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
 
         // The target is looked up again after the swing, so the strike hits whichever enemy is
-        // nearest then, not always near.
+        // nearest then, not always near, if it is still within 2.5 units.
         GameObject nearest = eyes.getNearestEnemy();
 
-        if (nearest)
+        if (nearest && Mathf.Abs(this.transform.position.x - nearest.transform.position.x) < 2.5f)
         {
             nearest.GetComponent<EnemyPerson>().kill();
             experience();

@@ -250,9 +250,11 @@ public class QuestScript : MonoBehaviour
 
     public void showAllText()
     {
-        // This also stops the label pulse, leaving its colour and scale wherever they were at that
-        // moment.
-        StopAllCoroutines();
+        // Only the typing run stops; the label pulse goes on.
+        if (typing != null)
+        {
+            StopCoroutine(typing);
+        }
         dialog.transform.Find("Text").GetComponent<Text>().text = mainQuest.textQuest;
     }
 

@@ -83,6 +83,11 @@ public class BattleTests
         MageAttack cast = Object.FindObjectOfType<MageAttack>();
         Assert.True(cast.friendly);
         Assert.InRange(cast.transform.position.x, mage.transform.position.x - 12, mage.transform.position.x - 8);
+        // A revival after the removal's last second has begun still keeps the hero.
+        hero.damage();
+        Play.run("wait 10.7", "click UI/AttackMage", "wait 1");
+        Assert.True(hero.isAlive);
+        Assert.False(Play.find("PurchaseInfo").transform.Find("HeroDead").gameObject.activeSelf);
         Play.noErrors();
     }
 
