@@ -5,12 +5,12 @@ public class CameraScript : MonoBehaviour
     public GameObject mainHero;
     public float targetX;    
 
-    private GameObject x1;
-    private GameObject x2;
-    private GameObject x3;
-    private GameObject x4;
-    private GameObject x5;
-    private GameObject x6;
+    private GameObject backPack1;
+    private GameObject backPack2;
+    private GameObject backPack3;
+    private GameObject backPack4;
+    private GameObject backPack5;
+    private GameObject backPack6;
 
     public bool goToMainHero;
 
@@ -23,12 +23,12 @@ public class CameraScript : MonoBehaviour
     void Start()
     {
         mainHero = GameObject.Find("HeroMain").gameObject;
-        x1 = GameObject.Find("background/BackPack/1").gameObject;
-        x2 = GameObject.Find("background/BackPack/2").gameObject;
-        x3 = GameObject.Find("background/BackPack/3").gameObject;
-        x4 = GameObject.Find("background/BackPack/4").gameObject;
-        x5 = GameObject.Find("background/BackPack/5").gameObject;
-        x6 = GameObject.Find("background/BackPack/6").gameObject;
+        backPack1 = GameObject.Find("background/BackPack/1").gameObject;
+        backPack2 = GameObject.Find("background/BackPack/2").gameObject;
+        backPack3 = GameObject.Find("background/BackPack/3").gameObject;
+        backPack4 = GameObject.Find("background/BackPack/4").gameObject;
+        backPack5 = GameObject.Find("background/BackPack/5").gameObject;
+        backPack6 = GameObject.Find("background/BackPack/6").gameObject;
 
         game = FindObjectOfType<Game>();
     }
@@ -94,8 +94,8 @@ public class CameraScript : MonoBehaviour
     {
         // Each layer sits at camera x times its factor; e.g. camera at 100 puts layer 1 at 95 and
         // layer 6 at -130, so factors near 1 look distant and negatives sweep past fast.
-        changeX(x1, 0.95f); changeX(x2, 0.9f); changeX(x3, 0.78f);
-        changeX(x4, 0.5f); changeX(x5, -0.05f); changeX(x6, -1.3f);
+        changeX(backPack1, 0.95f); changeX(backPack2, 0.9f); changeX(backPack3, 0.78f);
+        changeX(backPack4, 0.5f); changeX(backPack5, -0.05f); changeX(backPack6, -1.3f);
     }
     private void changeX(GameObject back, float speed)
     {

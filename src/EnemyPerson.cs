@@ -58,7 +58,7 @@ public class EnemyPerson : MonoBehaviour {
             timeLastCheck = Time.time;
             GameObject nearestEnemy = eyes.getNearestEnemy();
             if (nearestEnemy) {
-                farestEnemy(nearestEnemy);
+                goToEnemy(nearestEnemy);
             } else {
                 if (isMoose) goToSpawn();
                 else farestHouse();
@@ -114,7 +114,7 @@ public class EnemyPerson : MonoBehaviour {
         }
     }
 
-    private void farestEnemy(GameObject target) {
+    private void goToEnemy(GameObject target) {
         targetObject = target;
         float targetX = 0f;
         float devider = transform.position.x - targetObject.transform.position.x;

@@ -149,54 +149,54 @@ public class FondGenScript : MonoBehaviour
         }
         foreach (MobsInfo mob in data.mobs)
         {
-            GameObject objectPrefab = null;
+            GameObject mobObject = null;
             if (mob.type.Equals("archer"))
             {
-                objectPrefab = Instantiate(archer[Random.Range(0, 2)], new Vector2(mob.posX, 0), Quaternion.identity);
+                mobObject = Instantiate(archer[Random.Range(0, 2)], new Vector2(mob.posX, 0), Quaternion.identity);
             }
             else if (mob.type.Equals("warrior"))
             {
-                objectPrefab = Instantiate(warrior[Random.Range(0, 2)], new Vector2(mob.posX, 0), Quaternion.identity);
+                mobObject = Instantiate(warrior[Random.Range(0, 2)], new Vector2(mob.posX, 0), Quaternion.identity);
             }
             else if (mob.type.Equals("healer"))
             {
                 // The mage array is read by fixed index: mage[0] is "healer" and mage[1] is
                 // "attacker".
-                objectPrefab = Instantiate(mage[0], new Vector2(mob.posX, 0), Quaternion.identity);
+                mobObject = Instantiate(mage[0], new Vector2(mob.posX, 0), Quaternion.identity);
             }
             else if (mob.type.Equals("attacker"))
             {
-                objectPrefab = Instantiate(mage[1], new Vector2(mob.posX, 0), Quaternion.identity);
+                mobObject = Instantiate(mage[1], new Vector2(mob.posX, 0), Quaternion.identity);
             }
             // These are applied one after another, so level 3 calls incrLevel twice.
             if (mob.lvl > 1)
             {
-                if (objectPrefab.GetComponent<MobArcherScript>())
+                if (mobObject.GetComponent<MobArcherScript>())
                 {
-                    objectPrefab.GetComponent<MobArcherScript>().incrLevel();
+                    mobObject.GetComponent<MobArcherScript>().incrLevel();
                 }
-                else if (objectPrefab.GetComponent<MobMageScript>())
+                else if (mobObject.GetComponent<MobMageScript>())
                 {
-                    objectPrefab.GetComponent<MobMageScript>().incrLevel();
+                    mobObject.GetComponent<MobMageScript>().incrLevel();
                 }
-                else if (objectPrefab.GetComponent<MobWarriorScript>())
+                else if (mobObject.GetComponent<MobWarriorScript>())
                 {
-                    objectPrefab.GetComponent<MobWarriorScript>().incrLevel();
+                    mobObject.GetComponent<MobWarriorScript>().incrLevel();
                 }
             }
             if (mob.lvl > 2)
             {
-                if (objectPrefab.GetComponent<MobArcherScript>())
+                if (mobObject.GetComponent<MobArcherScript>())
                 {
-                    objectPrefab.GetComponent<MobArcherScript>().incrLevel();
+                    mobObject.GetComponent<MobArcherScript>().incrLevel();
                 }
-                else if (objectPrefab.GetComponent<MobMageScript>())
+                else if (mobObject.GetComponent<MobMageScript>())
                 {
-                    objectPrefab.GetComponent<MobMageScript>().incrLevel();
+                    mobObject.GetComponent<MobMageScript>().incrLevel();
                 }
-                else if (objectPrefab.GetComponent<MobWarriorScript>())
+                else if (mobObject.GetComponent<MobWarriorScript>())
                 {
-                    objectPrefab.GetComponent<MobWarriorScript>().incrLevel();
+                    mobObject.GetComponent<MobWarriorScript>().incrLevel();
                 }
             }
         }

@@ -193,8 +193,8 @@ public class Game : MonoBehaviour
         List<House> houses = new List<House>();
         List<float> cargo = new List<float>();
 
-        Interactable[] opportunities = FindObjectsOfType<Interactable>();
-        foreach (Interactable o in opportunities)
+        Interactable[] interactables = FindObjectsOfType<Interactable>();
+        foreach (Interactable o in interactables)
         {
             // Foundations and cargo are kept by position only; other interactables count as houses
             // only at level above 0.
@@ -211,7 +211,7 @@ public class Game : MonoBehaviour
         }
 
 
-        List<EnemyInfo> enemysCastles = new List<EnemyInfo>();
+        List<EnemyInfo> enemyInfos = new List<EnemyInfo>();
         EnemyPerson[] enemyPeoples = FindObjectsOfType<EnemyPerson>();
         foreach (EnemyPerson enemy in enemyPeoples)
         {
@@ -220,32 +220,32 @@ public class Game : MonoBehaviour
             // saved.
             if (enemy.castle)
             {
-                enemysCastles.Add(new EnemyInfo(enemy.transform.position.x, "castle"));
+                enemyInfos.Add(new EnemyInfo(enemy.transform.position.x, "castle"));
             } else if (enemy.isBuilding && enemy.GetComponent<EnemySpawn>())
             {
-                enemysCastles.Add(new EnemyInfo(enemy.transform.position.x, "enemyHouse"));
+                enemyInfos.Add(new EnemyInfo(enemy.transform.position.x, "enemyHouse"));
             } else if (enemy.isBuilding && enemy.isBarricade)
             {
-                enemysCastles.Add(new EnemyInfo(enemy.transform.position.x, "barricade"));
+                enemyInfos.Add(new EnemyInfo(enemy.transform.position.x, "barricade"));
             }
             else if (enemy.isBuilding && enemy.isDragon)
             {
-                enemysCastles.Add(new EnemyInfo(enemy.transform.position.x, "dragon"));
+                enemyInfos.Add(new EnemyInfo(enemy.transform.position.x, "dragon"));
             }
             else if (enemy.isBuilding)
             {
-                enemysCastles.Add(new EnemyInfo(enemy.transform.position.x, "enemyArcherHouse"));
+                enemyInfos.Add(new EnemyInfo(enemy.transform.position.x, "enemyArcherHouse"));
             }
             else if (enemy.isMoose)
             {
-                enemysCastles.Add(new EnemyInfo(enemy.transform.position.x, "moose"));
+                enemyInfos.Add(new EnemyInfo(enemy.transform.position.x, "moose"));
             }
             else if (enemy.GetComponent<EnemyArcher>())
             {
-                enemysCastles.Add(new EnemyInfo(enemy.transform.position.x, "archer"));
+                enemyInfos.Add(new EnemyInfo(enemy.transform.position.x, "archer"));
             } else if (enemy.GetComponent<EnemyMeleeScript>())
             {
-                enemysCastles.Add(new EnemyInfo(enemy.transform.position.x, "warrior"));
+                enemyInfos.Add(new EnemyInfo(enemy.transform.position.x, "warrior"));
             }          
         }
 
@@ -273,7 +273,7 @@ public class Game : MonoBehaviour
 
         string mainQuest = GameObject.Find("UIInfo").GetComponent<QuestScript>().mainQuest.nameQuest;
 
-        data = new SavingData(money, xHero, foundations.ToArray(), cargo.ToArray(), houses.ToArray(), enemysCastles.ToArray(), mobs.ToArray(), mainQuest);
+        data = new SavingData(money, xHero, foundations.ToArray(), cargo.ToArray(), houses.ToArray(), enemyInfos.ToArray(), mobs.ToArray(), mainQuest);
         return data;
     }
     private void OnApplicationPause(bool pause)

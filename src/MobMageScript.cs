@@ -70,11 +70,11 @@ public class MobMageScript : MonoBehaviour {
             if (isAttacker && GetComponent<HeroScript>().isAlive && eyes.getNearestEnemy() != null && !castReload)
             {
 
-                float dir = this.transform.position.x - eyes.getNearestEnemy().transform.position.x;
+                float disToEnemy = this.transform.position.x - eyes.getNearestEnemy().transform.position.x;
                 
                 if (!GetComponent<HeroScript>().attackInProgress)
                 {
-                    if (Mathf.Abs(dir) < 10)
+                    if (Mathf.Abs(disToEnemy) < 10)
                     {
                         StartCoroutine(castAttack());
                     }

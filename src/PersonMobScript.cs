@@ -112,14 +112,14 @@ public class PersonMobScript : MonoBehaviour {
         float distance = this.transform.position.x - targetObject.transform.position.x;
         // The point distanceToEnemy away from the enemy, on this unit's side: enemy at 10, unit at
         // 15, distanceToEnemy 4 gives 14.
-        float newDistance = targetObject.transform.position.x + distanceToEnemy * (distance / Mathf.Abs(distance));
+        float targetX = targetObject.transform.position.x + distanceToEnemy * (distance / Mathf.Abs(distance));
         if (Mathf.Abs(distance) < distanceToEnemy)
         {
             switchDirection(0);
         }
         else
         {
-            distance = newDistance - this.transform.position.x;
+            distance = targetX - this.transform.position.x;
             // A dead zone of 0.5 units on each side keeps the unit from jittering around its
             // target point.
             if (distance > 0.5f)
