@@ -58,7 +58,7 @@ public class ArcherScript: MonoBehaviour {
         yield return new WaitForSeconds(1.5f);
 
         GameObject arrow = Instantiate(arrowPrefab, 
-            attackPoint.transform.position, Quaternion.identity) as GameObject;
+            attackPoint.transform.position, Quaternion.identity);
 
         arrow.transform.localScale = new Vector2(arrow.transform.localScale.x * direction, arrow.transform.localScale.y);
 

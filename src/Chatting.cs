@@ -90,7 +90,6 @@ public class Chatting : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		foreach(Say say in chat)
 		{
-			float time = Time.time;
 			say.speak();
 			yield return new WaitForSeconds(1.5f + say.speakTime());
 		}

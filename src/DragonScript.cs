@@ -32,8 +32,7 @@ public class DragonScript : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         // The fire lands 1 to 10 units to the left of the dragon at y 0.
         GameObject fires = Instantiate(fire, new Vector2(transform.position.x + Random.Range(-10f, -1f), 0), Quaternion.identity);
-        MageAttack[] m = fires.GetComponentsInChildren<MageAttack>();
-        foreach (MageAttack ma in m)
+        foreach (MageAttack ma in fires.GetComponentsInChildren<MageAttack>())
         {
             // The shared mageAttack prefab defaults to friendly, so every child is switched to hit
             // heroes.

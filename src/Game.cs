@@ -171,8 +171,6 @@ public class Game : MonoBehaviour
 
     public SavingData saving()
     {
-        SavingData data;
-
         int money = GameObject.Find("UI/Money").GetComponent<Money>().count;
 
         // Slots are main hero, archer and mage; a missing archer or mage leaves its slot at 0.
@@ -273,8 +271,7 @@ public class Game : MonoBehaviour
 
         string mainQuest = GameObject.Find("UIInfo").GetComponent<QuestScript>().mainQuest.nameQuest;
 
-        data = new SavingData(money, xHero, foundations.ToArray(), cargo.ToArray(), houses.ToArray(), enemyInfos.ToArray(), mobs.ToArray(), mainQuest);
-        return data;
+        return new SavingData(money, xHero, foundations.ToArray(), cargo.ToArray(), houses.ToArray(), enemyInfos.ToArray(), mobs.ToArray(), mainQuest);
     }
     private void OnApplicationPause(bool pause)
     {

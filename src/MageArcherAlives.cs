@@ -69,13 +69,13 @@ public class MageArcherAlives : MonoBehaviour
       // The height is fixed per hero type rather than copied from the replaced mob.
       archer.transform.position = new Vector2(oldPerson.transform.position.x, -1.74f);
       // The button must point at the new instance, or it keeps referring to a destroyed object.
-      FindObjectOfType<ArcherButton>().GetComponent<ArcherButton>().archer = archer;
+      FindObjectOfType<ArcherButton>().archer = archer;
     }
     else
     {
       mage = newPerson;
       mage.transform.position = new Vector2(oldPerson.transform.position.x, -1.23f);
-      FindObjectOfType<MageButtonClick>().GetComponent<MageButtonClick>().cast = mage.GetComponent<MageCast>();
+      FindObjectOfType<MageButtonClick>().cast = mage.GetComponent<MageCast>();
     }
 
     Destroy(oldPerson);

@@ -121,7 +121,7 @@ public class MobArcherScript : MonoBehaviour {
         if (nearest && nearest.GetComponent<EnemyPerson>().isAlive)
         {
             GameObject arrow = Instantiate(arrowPrefab,
-                attackPoint.transform.position, Quaternion.identity) as GameObject;
+                attackPoint.transform.position, Quaternion.identity);
 
             arrow.GetComponent<ArrowScript>().accuracy = accuracy;
             arrow.GetComponent<ArrowScript>().mobArcherScrypt = this;

@@ -122,7 +122,7 @@ public class MobMageScript : MonoBehaviour {
 
         experience();
 
-        GameObject cast = Instantiate(mageAttack, attackPoint.transform.position, Quaternion.identity) as GameObject;
+        GameObject cast = Instantiate(mageAttack, attackPoint.transform.position, Quaternion.identity);
 
         // The spell is placed 10 units away along the facing direction, not at AttackPoint.
         cast.transform.position = new Vector2(this.transform.position.x + direction * 10, this.transform.position.y);

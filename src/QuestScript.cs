@@ -161,8 +161,7 @@ public class QuestScript : MonoBehaviour
     {
         if (questList.Count>0) {
             questionAnim.SetBool("Ready", false);
-            Quest q = questList[0];
-            mainQuest = q;
+            mainQuest = questList[0];
             openDialog();
             openQuest();
             questList.RemoveAt(0);

@@ -19,7 +19,7 @@ public class SayPhraseTalking : MonoBehaviour
 	/// </summary>
 	public void say(string phrase)
 	{
-		FindObjectOfType<SpeachScript>().GetComponent<SpeachScript>().say(gameObject, phrase);
+		FindObjectOfType<SpeachScript>().say(gameObject, phrase);
 		transform.Find("body").GetComponent<Animator>().SetTrigger("Action2");
 	}
 }

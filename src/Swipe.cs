@@ -14,7 +14,7 @@ public class Swipe : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        cameraScript = FindObjectOfType<CameraScript>().GetComponent<CameraScript>();
+        cameraScript = FindObjectOfType<CameraScript>();
     }
 
     // Update is called once per frame

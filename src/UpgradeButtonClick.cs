@@ -101,14 +101,13 @@ public class UpgradeButtonClick : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         // Money is checked first but only charged once a BuildingScript is found.
-        if (FindObjectOfType<Money>().GetComponent<Money>().canBuy(cost))
+        if (FindObjectOfType<Money>().canBuy(cost))
         {
             GameObject building = GameObject.Find("UI/Interact").gameObject.GetComponent<InteractButton>().interactObject;
             if (building && building.GetComponent<BuildingScript>())
             {
-                FindObjectOfType<Money>().GetComponent<Money>().changeMoney(-1*cost,gameObject.transform.position.x);
-                BuildingScript bsc = building.GetComponent<BuildingScript>();
-                cost = bsc.upgrade();
+                FindObjectOfType<Money>().changeMoney(-1*cost,gameObject.transform.position.x);
+                cost = building.GetComponent<BuildingScript>().upgrade();
                 transform.Find("icon/Cost").gameObject.GetComponent<Text>().text = cost + " Монет";
                 // A returned cost of -1 hides the button.
                 if (cost == -1)
