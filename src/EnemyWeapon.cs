@@ -38,7 +38,7 @@ public class EnemyWeapon : MonoBehaviour
     {
         GetComponent<BoxCollider2D>().enabled = true;
         // Nudging the scale by 0.01 makes the physics engine re-check overlaps, so a hero already
-        // standing inside the box still raises OnTriggerEnter2D; line 48 undoes it.
+        // standing inside the box still raises OnTriggerEnter2D; it is undone after the wait.
         transform.localScale = new Vector2(transform.localScale.x + 0.01f, transform.localScale.y);
         yield return new WaitForSeconds(0.2f);
         // Damage lands only if the owning EnemyPerson, two levels up, is still alive after the 0.2

@@ -50,7 +50,7 @@ public class WeaponMH : MonoBehaviour
         GameObject.FindObjectOfType<ShieldButton>().cannotShoot();
         GetComponent<BoxCollider2D>().enabled = true;
         // The 0.01 scale nudge forces overlap re-checks so an enemy already inside the box is
-        // caught; line 214 restores the scale.
+        // caught; the scale is restored after the wait.
         transform.localScale = new Vector2(transform.localScale.x + 0.01f, transform.localScale.y);
         yield return new WaitForSeconds(0.3f);
         if (enemy != null && heroScript.isAlive)
